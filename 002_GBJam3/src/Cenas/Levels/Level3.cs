@@ -1,0 +1,19 @@
+using ZenmeVel;
+using ZenmeVel.TexturePacker;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
+using GBJam3.Objetos;
+using GBJam3.Objetos.Personagens;
+using ZenmeVel.Sprites;
+using GBJam3.Util;
+
+namespace GBJam3.Cenas.Levels
+{
+    public class Level3 : BaseLevel
+    {
+        public Level3(MainGame game, LevelCena cena) : base(game, cena, TipoCenario.Floresta, "Levels/Level3.tmx", Level.Level3, Level.Level4)
+        {
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using ZenmeVel.Level;
+using ZenmeVel;
+using ZenmeVel.Sprites.Personagens;
+using ZenmeVel.Sprites.Animacao;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using GBJam3.Util;
+using ZenmeVel.Objetos;
+using Microsoft.Xna.Framework.Input;
+using GBJam3.Cenas;
+
+namespace GBJam3.Objetos
+{
+    public enum DirecaoTiro
+    {
+        Esquerda,
+        Direita
+    }
+    public enum TipoObjeto
+    {
+        Espinho,
+        Vaso,
+        Energia,
+        Coracao
+    }
+}

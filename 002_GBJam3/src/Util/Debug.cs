@@ -1,0 +1,39 @@
+/*
+ * Draws a filled, translucent rectangle for debugging by building a texture of the rectangle's
+ * exact size on every call and passing it to the camera at the rectangle's corner.
+ */
+using ZenmeVel;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace GBJam3.Util
+{
+    public class Debug
+    {
+        /// <summary>
+        /// Half grey at half alpha, used when no colour is passed.
+        /// </summary>
+        static Color corPadrao = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+
+        public static void RenderRectangle(Camera camera, Rectangle delimitador, Color? cor = default(Color?))
+        {
+            if (!cor.HasValue)
+            {
+                cor = corPadrao;
+            }
+
+            Texture2D rectangleTexture;
+            Color[] color = new Color[delimitador.Width * delimitador.Height];
+            for (int x = 0; x < delimitador.Width; x++)
+            {
+                // Pixels are stored row by row, so column x of row y sits at index x + y * Width.
+                for (int y = 0; y < delimitador.Height; y++)
+                    color[x + y * delimitador.Width] = cor.Value;
+            }
+
+            rectangleTexture = new Texture2D(camera.Graphics.GraphicsDevice, delimitador.Width, delimitador.Height);
+            rectangleTexture.SetData(color);
+            camera.RenderDraw(rectangleTexture, new Vector2(delimitador.X, delimitador.Y), Color.White, 0f, Vector2.Zero);
+        }
+    }
+}
