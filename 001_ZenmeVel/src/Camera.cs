@@ -650,7 +650,7 @@ namespace ZenmeVel
         /// <param name="angulo"></param>
         /// <param name="origem"></param>
         /// <param name="forcarRenderizacao"></param>
-        public void RenderDraw(Texture2D textura,TextureRegion regiao,Vector2 posicao,float angulo,Vector2 origem,bool forcarRenderizacao = false)
+        public void RenderDraw(Texture2D textura,TextureRegion regiao,Vector2 posicao,float angulo,Vector2 origem = default(Vector2),bool forcarRenderizacao = false)
         {
             if (!forcarRenderizacao & !this.VerificarSeRenderiza((int)(posicao.X * FatorEscalaPosicao.X), (int)(posicao.Y * FatorEscalaPosicao.Y), (int)(regiao.Bounds.Width * this._escala.X), (int)(regiao.Bounds.Height * this._escala.Y))){return;}
             this._render.Draw(textura, (posicao * FatorEscalaPosicao) + _offset, regiao.Bounds, Color.White, angulo, origem, this._escala, SpriteEffects.None, 0f);

@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using MonoGameExtensions;
 using GBJam3.Cenas;
-using GBJam3.Objetos.Personagens;
 using GBJam3.Objetos;
 using GBJam3.Util;
 

@@ -1,4 +1,3 @@
-using GBJam3.Cenas.CenariosBases;
 using GBJam3.Cenas;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;

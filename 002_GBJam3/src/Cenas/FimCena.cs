@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using ZenmeVel.Cenas;
 using ZenmeVel;
-using ZenmeVel.Tiled;
 using Microsoft.Xna.Framework.Graphics;
 using GBJam3.Util;
 using Microsoft.Xna.Framework.Content;

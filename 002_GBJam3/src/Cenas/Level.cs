@@ -1,15 +1,11 @@
 using ZenmeVel.Level;
 using ZenmeVel;
-using ZenmeVel.Sprites.Personagens;
 using ZenmeVel.Sprites.Animacao;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using GBJam3.Util;
-using ZenmeVel.Objetos;
 using Microsoft.Xna.Framework.Input;
 using GBJam3.Objetos;
-using ZenmeVel.Graficos;
-using GBJam3.Objetos.Itens;
 
 namespace GBJam3.Cenas
 {

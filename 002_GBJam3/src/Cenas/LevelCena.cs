@@ -2,7 +2,6 @@ using ZenmeVel.Cenas;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
-using GBJam3.Objetos.Personagens;
 using ZenmeVel.Sprites.Animacao;
 using GBJam3.Util;
 using GBJam3.Objetos;

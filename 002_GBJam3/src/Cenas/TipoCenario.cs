@@ -1,13 +1,10 @@
 using ZenmeVel.Level;
 using ZenmeVel;
-using ZenmeVel.Sprites.Personagens;
 using ZenmeVel.Sprites.Animacao;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using GBJam3.Util;
-using ZenmeVel.Objetos;
 using Microsoft.Xna.Framework.Input;
-using GBJam3.Cenas.CenariosBases;
 
 using GBJam3.Objetos.Inimigos;
 using GBJam3.Objetos.Inimigos.Chefao;

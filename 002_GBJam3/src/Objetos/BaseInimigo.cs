@@ -5,7 +5,6 @@ using ZenmeVel.Sprites.Animacao;
 using Microsoft.Xna.Framework.Graphics;
 using GBJam3.Cenas;
 using ZenmeVel;
-using GBJam3.Objetos.Util;
 using GBJam3.Util;
 
 namespace GBJam3.Objetos

@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using ZenmeVel;
 using ZenmeVel.Level;
 using ZenmeVel.TexturePacker;
-using ZenmeVel.Animacoes;
 using GBJam3.Util;
 using Microsoft.Xna.Framework.Content;
 

@@ -10,7 +10,6 @@ using ZenmeVel.Sprites.Animacao;
 using GBJam3.Util;
 using GBJam3.Cenas;
 using ZenmeVel.Level;
-using GBJam3.Objetos.Util;
 using Microsoft.Xna.Framework.Audio;
 
 namespace GBJam3.Objetos

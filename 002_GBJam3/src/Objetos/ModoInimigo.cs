@@ -1,13 +1,10 @@
 using Microsoft.Xna.Framework;
 using ZenmeVel.Sprites.Animacao;
-using ZenmeVel.Sprites.Personagens;
 using Microsoft.Xna.Framework.Graphics;
 using ZenmeVel;
 using ZenmeVel.Level;
-using ZenmeVel.Imagens;
 using ZenmeVel.Util;
 using GBJam3.Util;
-using ZenmeVel.Objetos;
 using Microsoft.Xna.Framework.Audio;
 using GBJam3.Cenas;
 

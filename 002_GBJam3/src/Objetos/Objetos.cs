@@ -1,11 +1,9 @@
 using ZenmeVel.Level;
 using ZenmeVel;
-using ZenmeVel.Sprites.Personagens;
 using ZenmeVel.Sprites.Animacao;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using GBJam3.Util;
-using ZenmeVel.Objetos;
 using Microsoft.Xna.Framework.Input;
 using GBJam3.Cenas;
 
@@ -19,6 +17,10 @@ namespace GBJam3.Objetos
     public enum TipoObjeto
     {
         Espinho,
+        /// <summary>
+        /// What BaseLevel hurts the heroine on: spikes are one.
+        /// </summary>
+        ZonaDeDano = Espinho,
         Vaso,
         Energia,
         Coracao

@@ -3,13 +3,10 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using ZenmeVel;
-using ZenmeVel.Imagens;
 using ZenmeVel.Level;
 using ZenmeVel.Sprites.Animacao;
-using ZenmeVel.Sprites.Personagens;
 using ZenmeVel.Util;
 using GBJam3.Util;
-using ZenmeVel.Objetos;
 using GBJam3.Cenas;
 
 

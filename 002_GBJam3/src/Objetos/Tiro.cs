@@ -5,7 +5,6 @@ using ZenmeVel;
 using ZenmeVel.Sprites;
 using ZenmeVel.Sprites.Animacao;
 using ZenmeVel.TexturePacker;
-using GBJam3.Objetos.Personagens;
 using GBJam3.Objetos.Inimigos;
 using GBJam3.Objetos.Inimigos.Chefao;
 using GBJam3.Util;

@@ -7,7 +7,6 @@
  */
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework;
-using GBJam3.Entidades;
 
 namespace GBJam3.Util
 {

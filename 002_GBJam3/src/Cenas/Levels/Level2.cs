@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using GBJam3.Objetos;
-using GBJam3.Objetos.Personagens;
 using ZenmeVel.Sprites;
 using GBJam3.Util;
 

@@ -1,5 +1,4 @@
 using GBJam3.Objetos;
-using GBJam3.Objetos.Personagens;
 using GBJam3.Objetos.Inimigos;
 using ZenmeVel;
 using Microsoft.Xna.Framework;

@@ -7,7 +7,7 @@ using MonoGameExtensions;
 using ZenmeVel.Sprites;
 using GBJam3.Util;
 
-namespace GBJam3.Objetos.Util
+namespace GBJam3.Util
 {
     public class Efeito : Sprite
     {

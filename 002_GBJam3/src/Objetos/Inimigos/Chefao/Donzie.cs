@@ -1,8 +1,6 @@
 using Microsoft.Xna.Framework;
-using ZenmeVel.Sprites.Personagens;
 using ZenmeVel.Sprites.Animacao;
 using Microsoft.Xna.Framework.Graphics;
-using ZenmeVel.Objetos;
 using Microsoft.Xna.Framework.Input;
 using ZenmeVel.Level;
 using GBJam3.Util;

@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using GBJam3.Util;
-using GBJam3.Objetos.Personagens;
 using ZenmeVel.Sprites.Animacao;
 
 namespace GBJam3.Objetos.Inimigos.Chefao

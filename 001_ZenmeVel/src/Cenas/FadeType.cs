@@ -1,0 +1,8 @@
+namespace ZenmeVel.Cenas
+{
+    public enum FadeType
+    {
+        Fade_In,
+        Fade_Out
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZenmeVel
+{
+    public enum ModoCamera
+    {
+        Centralizado
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZenmeVel.Particulas
+{
+    public enum SorteioVelocidadeParticulas
+    {
+        Aleatorio,
+        Sequencial
+    }
+}

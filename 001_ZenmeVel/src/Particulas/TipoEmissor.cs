@@ -1,0 +1,9 @@
+namespace ZenmeVel.Particulas
+{
+    public enum TipoEmissor
+    {
+        Fumaca,
+        Vapor,
+        ExplosaoMadeira
+    }
+}
