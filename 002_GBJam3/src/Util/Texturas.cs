@@ -230,12 +230,12 @@ namespace GBJam3.Util
             // second set of frames.
             intro = new List<Texture2D>();
 
-            // Loads 29 pictures named 1 to 29; for i = 0 the asset is "Texturas/Intro/1.png" and
+            // Loads 29 pictures named 1 to 29; for i = 0 the asset is "Texturas/Intro/1" and
             // it lands at intro[0]. VideoCena builds its 29 animations with the same count, so the
             // two loops must change together.
             for (int i = 0; i < 29; i++)
             {
-                intro.Add(Content.Load<Texture2D>("Texturas/Intro/" + (i + 1) + ".png"));
+                intro.Add(Content.Load<Texture2D>("Texturas/Intro/" + (i + 1)));
             }
         }
     }
