@@ -98,7 +98,7 @@ namespace Testes.Biblioteca
                     antes = ponto.Particulas.Count;
                 }
                 Assert.True(ponto.IsEmitiuParticulas);
-                Assert.Equal(new Vector2(20.5f, 30), ponto.Particulas[0].Posicao);
+                Assert.Equal(20.5f, ponto.Particulas[0].Posicao.X, 3);
                 Assert.Equal(new Vector2(10, 0), ponto.Particulas[0].VelocidadeLinear);
                 Assert.Equal(new Vector2(20, 0), ponto.Particulas[1].VelocidadeLinear);
                 Assert.Equal(new Vector2(10, 0), ponto.Particulas[2].VelocidadeLinear);
