@@ -677,14 +677,14 @@ namespace GBJam3.Cenas
             camera.RenderDraw(
                 Texturas.t_menu,
                 Texturas.hud,
-                Vector2.Zero, 0, Vector2.Zero);
+                Vector2.Zero, 0, Vector2.Zero, true);
             pTempH = inicio_coracao;
             for(int i = 0; i < ConstantesJogador.Energia; i++)
             {
                 camera.RenderDraw(
                     Texturas.t_menu,
                     Texturas.hud_coracao,
-                    pTempH, 0, Vector2.Zero);
+                    pTempH, 0, Vector2.Zero, true);
                 pTempH.X += distancia_coracoes;
             }
             pTempH = inicio_energia;
@@ -693,7 +693,7 @@ namespace GBJam3.Cenas
                 camera.RenderDraw(
                     Texturas.t_menu,
                     Texturas.hud_energia,
-                    pTempH, 0, Vector2.Zero);
+                    pTempH, 0, Vector2.Zero, true);
                 pTempH.X += distancia_energia;
             }
             camera.RenderEnd();
