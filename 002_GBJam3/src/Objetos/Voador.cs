@@ -219,7 +219,7 @@ namespace GBJam3.Objetos
             if (tempoSorteado && gameTime.TotalGameTime.TotalSeconds > sorteioTempoSom && !morrendo)
             {
                 VolumeAtual = VolumeMaximo * (1.0f - ((Math.Abs(distanciaJogadorXTela) + Math.Abs(distanciaJogadorYTela)) / 2.0f) / 200.0f);
-                VolumeAtual += 0.1f;
+                VolumeAtual = MathHelper.Clamp(VolumeAtual + 0.1f, 0f, 1f);
 
                 tempoSorteado = false;
                 float sorteioSom = Randomico.Entre(1f, 12f);
