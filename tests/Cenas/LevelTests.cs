@@ -82,6 +82,7 @@ namespace Testes.Cenas
                 Assert.True(level.camera.Posicao.X > 480);
                 Color[] cheio = Ajuda.Desenhar(() => level.DrawHud(Ajuda.Tempo(1, 0)));
                 Assert.NotEqual(Color.Transparent, Ajuda.Pixel(cheio, 13, 13));
+                Assert.NotEqual(Color.Transparent, Ajuda.Pixel(Ajuda.Desenhar(() => level.Draw(Ajuda.Tempo(1, 0))), 5, 200));
                 ConstantesJogador.Energia = 4;
                 ConstantesJogador.Poder = 9;
                 Color[] menos = Ajuda.Desenhar(() => level.DrawHud(Ajuda.Tempo(1, 0)));

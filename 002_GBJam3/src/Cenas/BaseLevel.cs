@@ -742,40 +742,40 @@ namespace GBJam3.Cenas
                     Texturas.t_cenario,
                     fundos[1].TexturaRegiao,
                     fundos[1].Posicao,
-                    0, Vector2.Zero);
+                    0, Vector2.Zero, true);
                 pTemp = fundos[1].Posicao;
                 pTemp.X += fundos[1].TexturaRegiao.Bounds.Width;
                 camera.RenderDraw(
                     Texturas.t_cenario,
                     fundos[1].TexturaRegiao,
                     pTemp,
-                    0, Vector2.Zero);
+                    0, Vector2.Zero, true);
                 pTemp = fundos[1].Posicao;
                 pTemp.X -= fundos[1].TexturaRegiao.Bounds.Width;
                 camera.RenderDraw(
                     Texturas.t_cenario,
                     fundos[1].TexturaRegiao,
                     pTemp,
-                    0, Vector2.Zero);
+                    0, Vector2.Zero, true);
                 camera.RenderDraw(
                     Texturas.t_cenario,
                     fundos[0].TexturaRegiao,
                     fundos[0].Posicao,
-                    0, Vector2.Zero);
+                    0, Vector2.Zero, true);
                 pTemp = fundos[0].Posicao;
                 pTemp.X += fundos[0].TexturaRegiao.Bounds.Width;
                 camera.RenderDraw(
                     Texturas.t_cenario,
                     fundos[0].TexturaRegiao,
                     pTemp,
-                    0, Vector2.Zero);
+                    0, Vector2.Zero, true);
                 pTemp = fundos[0].Posicao;
                 pTemp.X -= fundos[0].TexturaRegiao.Bounds.Width;
                 camera.RenderDraw(
                     Texturas.t_cenario,
                     fundos[0].TexturaRegiao,
                     pTemp,
-                    0, Vector2.Zero);
+                    0, Vector2.Zero, true);
             }
             else
             {
@@ -783,24 +783,24 @@ namespace GBJam3.Cenas
                     Texturas.t_cenario,
                     fundos[2].TexturaRegiao,
                     fundos[2].Posicao,
-                    0, Vector2.Zero);
+                    0, Vector2.Zero, true);
                 camera.RenderDraw(
                     Texturas.t_cenario,
                     fundos[1].TexturaRegiao,
                     fundos[1].Posicao,
-                    0, Vector2.Zero);
+                    0, Vector2.Zero, true);
                 pTemp = fundos[1].Posicao;
                 pTemp.X += fundos[1].TexturaRegiao.Bounds.Width;
                 camera.RenderDraw(
                     Texturas.t_cenario,
                     fundos[1].TexturaRegiao,
                     pTemp,
-                    0, Vector2.Zero);
+                    0, Vector2.Zero, true);
                 camera.RenderDraw(
                     Texturas.t_cenario,
                     fundos[0].TexturaRegiao,
                     fundos[0].Posicao,
-                    0, Vector2.Zero);
+                    0, Vector2.Zero, true);
             }
 
             camera.RenderEnd();
