@@ -26,8 +26,6 @@ namespace ZenmeVel.Particulas
 
         public int tempoVidaRestante;
 
-        public Vector2 Posicao { get { return _posicao; } }
-
         public Particula(Texture2D pack, TextureRegion regiao, Vector2 posicao, float aceleracao, Vector2 velocidade, float angulo, float velocidadeAngular, Color cor, float tamanho, int tempoVida)
         {
             _pack = pack;
