@@ -3,7 +3,7 @@
  * a thread of its own: MonoGame takes the thread that first touches it as its UI thread, and the
  * GL context belongs to it. Executar runs a test body there. Quadro runs one frame of the game's
  * own Update and Draw with a chosen GameTime, while the keys given are held in the keyboard list
- * that MonoGame's Keyboard.GetState reads.
+ * that MonoGame's Keyboard.GetState reads. Cena is the scene the game's manager is running.
  */
 using System;
 using System.Collections.Concurrent;
@@ -62,6 +62,8 @@ namespace Testes
             }
             erro?.Throw();
         }
+
+        public static object Cena { get { return Ajuda.Campo<object>(MainGame.Gerenciador, "_cenaAtual"); } }
 
         public static GameTime ProximoTempo()
         {

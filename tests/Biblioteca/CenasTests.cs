@@ -60,7 +60,7 @@ namespace Testes.Biblioteca
 
                 CenaDeTeste segunda = new CenaDeTeste();
                 gerenciador.TrocarCena(CenaType.Fade, segunda);
-                Assert.Same(segunda, gerenciador.CenaAtual);
+                Assert.Same(segunda, Ajuda.Campo<BaseCena>(gerenciador, "_cenaAtual"));
                 Assert.Equal(1, primeira.unloads);
                 for (int i = 0; i < 50; i++)
                 {

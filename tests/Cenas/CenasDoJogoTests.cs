@@ -17,7 +17,7 @@ namespace Testes.Cenas
             return cena;
         }
 
-        private static object Atual { get { return MainGame.Gerenciador.CenaAtual; } }
+        private static object Atual { get { return Jogo.Cena; } }
 
         [Fact]
         public void OJogoAbreCentradoATrintaQuadrosPorSegundoComOsFadesProntos()

@@ -23,7 +23,7 @@ namespace Testes.Cenas
             return Atual;
         }
 
-        public static BaseLevel Atual { get { return Ajuda.Campo<BaseLevel>(MainGame.Gerenciador.CenaAtual, "_level"); } }
+        public static BaseLevel Atual { get { return Ajuda.Campo<BaseLevel>(Jogo.Cena, "_level"); } }
 
         [Fact]
         public void OLevelCarregaDoMapaTudoQueEleTem()

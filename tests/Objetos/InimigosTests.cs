@@ -147,7 +147,7 @@ namespace Testes.Objetos
                 Assert.Equal(Rectangle.Empty, level.corpoProximoLevel);
                 Jogo.QuadrosAte(() => { ConstantesJogador.Energia = 5; return chefao.Morreu; }, 200);
                 Assert.Equal(new Rectangle(0, 0, 300, 300), level.corpoProximoLevel);
-                Jogo.QuadrosAte(() => MainGame.Gerenciador.CenaAtual is FimCena, 40);
+                Jogo.QuadrosAte(() => Jogo.Cena is FimCena, 40);
             });
         }
     }

@@ -14,8 +14,6 @@ namespace ZenmeVel.Cenas
         private BaseCena _cenaAtual;
         private CenaType _tipo;
 
-        public BaseCena CenaAtual { get { return _cenaAtual; } }
-
         public GerenciadorDeCenas(Game game, CenaType tipo, BaseCena cena)
         {
             _game = game;
