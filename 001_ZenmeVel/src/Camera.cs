@@ -70,7 +70,7 @@ namespace ZenmeVel
         }
         public Vector2 DimensaoCena
         {
-            get { return new Vector2(_limites.Value.X,_limites.Value.Y); }
+            get { return new Vector2(_limites.GetValueOrDefault().Width,_limites.GetValueOrDefault().Height); }
         }
         public SpriteBatch Render
         {
@@ -84,7 +84,7 @@ namespace ZenmeVel
         /// </summary>
         public Vector2 PosicaoCentro
         {
-            get { return new Vector2(_posicao.X + this.ResolucaoJanela.X, _posicao.Y + this.ResolucaoJanela.Y); }
+            get { return new Vector2(_posicao.X + this.ResolucaoJanela.X / 2, _posicao.Y + this.ResolucaoJanela.Y / 2); }
         }
         /// <summary>
         /// Posição da camera
@@ -526,7 +526,6 @@ namespace ZenmeVel
                 _posicaoTempMover.Y = (int)(ponto.Y * FatorEscalaPosicao.Y)- quadranteDelimitador.Center.Y;
                 PosicaoDiferencaMover = _posicaoTempMover - this.Posicao;
                 this.Posicao += PosicaoDiferencaMover * (delta * velocidade);
-                _posicao.Y += (int)(PosicaoDiferencaMover.Y * (delta/2) * (velocidade));
             }
         }
         /// <summary>
@@ -606,12 +605,12 @@ namespace ZenmeVel
         public void RenderBegin(Effect shader = null, SamplerState samplerState = null)
         {
             if (samplerState == null){ samplerState = SamplerState.LinearClamp; }
-            _render.Begin(SpriteSortMode.Deferred, null, samplerState, null, null, null, this.Transform);
+            _render.Begin(SpriteSortMode.Deferred, null, samplerState, null, null, shader, this.Transform);
 
-            corpoCamera.X = (int)Posicao.X;
-            corpoCamera.Y = (int)Posicao.Y;
-            corpoCamera.Width = (int)ResolucaoJanela.X + 32;
-            corpoCamera.Height = (int)ResolucaoJanela.Y + 32;
+            corpoCamera.X = (int)(Posicao.X + _origem.X - _origem.X / Zoom);
+            corpoCamera.Y = (int)(Posicao.Y + _origem.Y - _origem.Y / Zoom);
+            corpoCamera.Width = (int)(ResolucaoJanela.X / Zoom) + 32;
+            corpoCamera.Height = (int)(ResolucaoJanela.Y / Zoom) + 32;
 
             corpoCameraAtiva.X = (int)(Posicao.X - 100 - ResolucaoJanela.X / 2);
             corpoCameraAtiva.Y = (int)(Posicao.Y - 100 - ResolucaoJanela.Y / 2);
@@ -725,7 +724,7 @@ namespace ZenmeVel
         public void RenderDrawSemZoom(Texture2D textura, Vector2 posicao, Rectangle? frame, float angulo, Vector2 origem, float escala, SpriteEffects efeito)
         {
             if (!this.VerificarSeRenderiza((int)(posicao.X * FatorEscalaPosicao.X), (int)(posicao.Y * FatorEscalaPosicao.Y), (int)(frame.Value.Width * this._escala.X), (int)(frame.Value.Height * this._escala.Y))) { return; }
-            this._render.Draw(textura, (posicao * FatorEscalaPosicao) + _offset, frame, Color.White, angulo, origem, new Vector2(_escala.X + (1 - Zoom), _escala.Y + (1 - Zoom)), efeito, 0f);
+            this._render.Draw(textura, (posicao * FatorEscalaPosicao) + _offset, frame, Color.White, angulo, origem, _escala / Zoom, efeito, 0f);
         }
 
         public void RenderDraw(Texture2D textura, Vector2 posicao, Rectangle? frame, Color cor, float angulo, Vector2 origem, SpriteEffects efeito)

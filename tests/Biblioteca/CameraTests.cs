@@ -37,8 +37,10 @@ namespace Testes.Biblioteca
             Jogo.Executar(() =>
             {
                 Camera camera = Ajuda.NovaCamera();
+                Assert.Equal(Vector2.Zero, camera.DimensaoCena);
                 camera.Posicao = new Vector2(30, 12);
                 camera.UpdateTransform();
+                Assert.Equal(new Vector2(270, 228), camera.PosicaoCentro);
                 Assert.Equal(new Vector2(70, 38), camera.MundoParaTela(new Vector2(100, 50)));
                 Vector2 mundo = camera.TelaParaMundo(new Vector2(70, 38));
                 Assert.Equal(100 / 3f, mundo.X, 3);
@@ -48,6 +50,9 @@ namespace Testes.Biblioteca
                 camera.UpdateTransform();
                 Assert.Equal(camera.Origem, camera.MundoParaTela(camera.Origem + camera.Posicao));
                 Assert.Equal(camera.Origem + new Vector2(50, 0), camera.MundoParaTela(camera.Origem + camera.Posicao + new Vector2(100, 0)));
+
+                camera.Limites = new Rectangle(0, 0, 320, 144);
+                Assert.Equal(new Vector2(960, 432), camera.DimensaoCena);
             });
         }
 
@@ -99,6 +104,30 @@ namespace Testes.Biblioteca
                 Assert.Equal(Color.Transparent, Ajuda.Pixel(pixels, 153, 121));
                 Assert.DoesNotContain(pixels, p => p != Color.Transparent && p != Color.Red && p != Color.Blue);
                 Assert.Equal(6 * 3 + 3 * 3, System.Array.FindAll(pixels, p => p != Color.Transparent).Length);
+
+                camera.Zoom = 0.5f;
+                pixels = Ajuda.Desenhar(() =>
+                {
+                    camera.RenderBegin(null, SamplerState.PointClamp);
+                    camera.RenderDraw(textura, new Vector2(200, 5), 0f, Vector2.Zero);
+                    camera.RenderEnd();
+                });
+                Assert.Equal(Color.Red, Ajuda.Pixel(pixels, 420, 116));
+
+                camera.Zoom = 1f;
+                BasicEffect verde = new BasicEffect(Jogo.Game.GraphicsDevice)
+                {
+                    TextureEnabled = true,
+                    DiffuseColor = new Vector3(0, 1, 0),
+                    Projection = Matrix.CreateOrthographicOffCenter(0, 480, 432, 0, 0, -1)
+                };
+                pixels = Ajuda.Desenhar(() =>
+                {
+                    camera.RenderBegin(verde, SamplerState.PointClamp);
+                    camera.RenderDraw(Ajuda.Textura(1, Color.White), new Vector2(10, 5), 0f, Vector2.Zero);
+                    camera.RenderEnd();
+                });
+                Assert.Equal(new Color(0, 255, 0), Ajuda.Pixel(pixels, 31, 16));
             });
         }
     }

@@ -103,6 +103,7 @@ namespace Testes.Biblioteca
                 Assert.Equal(new Vector2(20, 0), ponto.Particulas[1].VelocidadeLinear);
                 Assert.Equal(new Vector2(10, 0), ponto.Particulas[2].VelocidadeLinear);
                 Assert.Equal(Vector2.Zero, ponto.Particulas[0].AceleracaoLinear);
+                Assert.Equal(Color.White * 0.95f, ponto.Particulas[0].Cor);
 
                 ponto.Ativo = false;
                 ponto.Update(Ajuda.Tempo(1, EmissorPonto.TEMPO_VIDA));
@@ -148,6 +149,17 @@ namespace Testes.Biblioteca
                 for (int i = 0; i < 60; i++)
                     explosao.Update(Ajuda.Tempo(1, 0.01));
                 Assert.Equal(0, explosao.QuantidadeParticulas);
+
+                GerenciadorDeParticula porTexturas = new GerenciadorDeParticula(TipoEmissor.ExplosaoMadeira, new[] { pack },
+                    new Vector2(50, 50), Vector2.Zero, Vector2.One, 0f, 0f, 0f, 0.1f, 5, 5, 60, 10);
+                porTexturas.Update(Ajuda.Tempo(1, 0.11));
+                Assert.Equal(5, Ajuda.Campo<List<Particula>>(porTexturas, "_particulas").Count);
+                Assert.Contains(Ajuda.Desenhar(() =>
+                {
+                    camera.RenderBegin(null, SamplerState.PointClamp);
+                    porTexturas.Draw(camera);
+                    camera.RenderEnd();
+                }), p => p.A > 0);
             });
         }
     }

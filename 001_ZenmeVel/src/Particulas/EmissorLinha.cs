@@ -117,13 +117,13 @@ namespace ZenmeVel.Particulas
             if (numeroEmissoresPonto <= 0) numeroEmissoresPonto = 1;
             _emissoresPonto = new List<EmissorPonto>();
 
-            // The loop decides how many points exist, adding one per step while short of the
-            // line's end. Length 100 with 4 points gives offsets 0, 25, 50 and 75. A length of 0
+            // The loop decides how many points exist, adding one per step while more than half a
+            // step short of the line's end. Length 100 with 4 points gives offsets 0, 25, 50 and 75. A length of 0
             // or less adds none, and Update then does nothing.
             float deslocamentoPorEmissor = _deslocamento / numeroEmissoresPonto;
             if (_tipoEmissorLinha == TipoEmissorLinha.Horizontal_Direita)
             {
-                for (float i = _posicao.X; i < _posicao.X + _deslocamento; i += deslocamentoPorEmissor)
+                for (float i = _posicao.X; i < _posicao.X + _deslocamento - deslocamentoPorEmissor / 2; i += deslocamentoPorEmissor)
                 {
                     // Each point starts in random mode with empty lists and shares the line's
                     // textures and camera.
@@ -132,21 +132,21 @@ namespace ZenmeVel.Particulas
             }
             else if (_tipoEmissorLinha == TipoEmissorLinha.Horizontal_Esquerda)
             {
-                for (float i = _posicao.X; i > _posicao.X - _deslocamento; i -= deslocamentoPorEmissor)
+                for (float i = _posicao.X; i > _posicao.X - _deslocamento + deslocamentoPorEmissor / 2; i -= deslocamentoPorEmissor)
                 {
                     _emissoresPonto.Add(new EmissorPonto(game, camera, texturas, SorteioVelocidadeParticulas.Aleatorio, new Vector2(i, _posicao.Y), new List<Vector2>(), new List<Vector2>(), new List<float>(), new List<float>()));
                 }
             }
             else if (_tipoEmissorLinha == TipoEmissorLinha.Vertical_Baixo)
             {
-                for (float i = _posicao.Y; i < _posicao.Y + _deslocamento; i += deslocamentoPorEmissor)
+                for (float i = _posicao.Y; i < _posicao.Y + _deslocamento - deslocamentoPorEmissor / 2; i += deslocamentoPorEmissor)
                 {
                     _emissoresPonto.Add(new EmissorPonto(game, camera, texturas, SorteioVelocidadeParticulas.Aleatorio, new Vector2(_posicao.X, i), new List<Vector2>(), new List<Vector2>(), new List<float>(), new List<float>()));
                 }
             }
             else if (_tipoEmissorLinha == TipoEmissorLinha.Vertical_Cima)
             {
-                for (float i = _posicao.Y; i > _posicao.Y - _deslocamento; i -= deslocamentoPorEmissor)
+                for (float i = _posicao.Y; i > _posicao.Y - _deslocamento + deslocamentoPorEmissor / 2; i -= deslocamentoPorEmissor)
                 {
                     _emissoresPonto.Add(new EmissorPonto(game, camera, texturas, SorteioVelocidadeParticulas.Aleatorio, new Vector2(_posicao.X, i), new List<Vector2>(), new List<Vector2>(), new List<float>(), new List<float>()));
                 }

@@ -92,6 +92,7 @@ namespace ZenmeVel.Particulas
             _tipoEmissor = tipoEmissor;
             _localEmissor = posicao;
             _texturas = texturas;
+            _regioes = Array.ConvertAll(texturas, t => new TextureRegion { Bounds = t.Bounds, OriginCenter = new Vector2(t.Width / 2f, t.Height / 2f) });
             _totalParticulasPorSegundo = totalParticulasPorSegundo;
             _quantidadeParticulas = quantidadeParticulas;
             _tempoDeVidaBase = tempoDeVidaBase;
@@ -153,7 +154,7 @@ namespace ZenmeVel.Particulas
 
                 if (_tempoTotal > _emissaoPorSegundo)
                 {
-                    for (int i = 0; i < _totalParticulasPorSegundo; i++)
+                    for (int i = 0; i < _totalParticulasPorSegundo && _quantidadeParticulas > 0; i++)
                     {
                         switch (_tipoEmissor)
                         {
@@ -189,7 +190,8 @@ namespace ZenmeVel.Particulas
 
         private Particula CriarParticulaExplosaoMadeira()
         {
-            TextureRegion texture = _regioes[_randomico.Next(_regioes.Length)];
+            int indice = _randomico.Next(_regioes.Length);
+            TextureRegion texture = _regioes[indice];
             Vector2 position = _localEmissor;
             Vector2 velocity = new Vector2(
                     1f * (float)(_randomico.NextDouble() * 2 - 1),
@@ -200,7 +202,7 @@ namespace ZenmeVel.Particulas
             float size = (float)_randomico.NextDouble();
             int ttl = 20 + _randomico.Next(40);
 
-            return new Particula(_pack, texture, position, 0f, velocity, angle,
+            return new Particula(_texturas != null ? _texturas[indice] : _pack, texture, position, 0f, velocity, angle,
                 angularVelocity, color, size, ttl);
         }
 

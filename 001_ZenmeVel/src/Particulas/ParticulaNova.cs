@@ -143,7 +143,7 @@ namespace ZenmeVel.Particulas
             float escalaVida = _tempoVidaAtual / _tempoVida;
 
             //// calcula cor e transparencia baseado nessa escala
-            _cor *= (_tempoVida - escalaVida) / _tempoVida;
+            _cor = Color.White * (1f - escalaVida);
 
             // calcula a escala baseado na escala transiente.
             _escala.X = escalaVida * (_escalaFinal.X - _escalaInicial.X) + _escalaInicial.X;

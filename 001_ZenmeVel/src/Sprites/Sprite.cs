@@ -45,7 +45,7 @@ namespace ZenmeVel.Sprites
         public float Peso
         {
             get { return _peso; }
-            set { _peso = value * 3.0f; }
+            set { _peso = value; }
         }
 
         public float Angulo

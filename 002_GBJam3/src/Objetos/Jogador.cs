@@ -127,7 +127,7 @@ namespace GBJam3.Objetos
 
             Origem = new Vector2(Animacoes.AnimacaoAtual.DimensaoFrame.X / 2.0f, Animacoes.AnimacaoAtual.DimensaoFrame.Y / 2.0f);
 
-            Peso = 1f;
+            Peso = 3f;
 
             efeitos = new List<Efeito>();
 
