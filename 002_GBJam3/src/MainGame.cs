@@ -69,7 +69,7 @@ namespace GBJam3
 
             fundo = new Color(36, 118, 92, 1);
 
-            ZenmeVel.Util.Randomico.Inicializar(7 & DateTime.Now.Millisecond);
+            ZenmeVel.Util.Randomico.Inicializar(7 ^ DateTime.Now.Millisecond);
 
         }
         public void FadeReset()

@@ -119,6 +119,14 @@ namespace Testes.Cenas
                 Assert.Equal(2, Ajuda.Campo<int>(menu, "selecionado"));
                 Assert.Equal(SoundState.Playing, Sons.menu_select.State);
                 Jogo.Quadro();
+                foreach ((float alavanca, int selecionado) in new[] { (1f, 2), (0f, 2), (-1f, 3) })
+                {
+                    Controle.Update(new KeyboardState(), new GamePadState(new GamePadThumbSticks(new Vector2(0, alavanca), Vector2.Zero),
+                        new GamePadTriggers(), new GamePadButtons(), new GamePadDPad()));
+                    menu.Update(Jogo.ProximoTempo());
+                    Assert.Equal(selecionado, Ajuda.Campo<int>(menu, "selecionado"));
+                }
+                Jogo.Quadro();
                 Jogo.Quadro(Keys.Down);
                 Jogo.Quadro();
                 Jogo.Quadro(Keys.Down);

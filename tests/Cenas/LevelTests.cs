@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using GBJam3;
 using GBJam3.Cenas;
@@ -7,6 +8,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
+using ZenmeVel.Level;
 
 namespace Testes.Cenas
 {
@@ -47,6 +49,11 @@ namespace Testes.Cenas
                 Assert.Equal(new Vector2(640, 144), level.camera.DimensaoLevel);
                 Assert.Equal(SoundState.Playing, Sons.musica_floresta.State);
                 Jogo.Quadros(5);
+
+                Mapa torto = new Mapa(level.camera, Ajuda.Textura(20, Enumerable.Repeat(Color.White, 40).ToArray()),
+                    new List<int[]> { new[] { 2, 1 } }, 1, 2, 16);
+                Assert.Equal(new[] { new Rectangle(0, 0, 16, 16), new Rectangle(16, 0, 16, 16) }, torto.tileFrames);
+                Assert.Equal(2, torto.tiles.Count);
             });
         }
 

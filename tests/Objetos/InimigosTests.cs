@@ -125,6 +125,26 @@ namespace Testes.Objetos
                 }, 3000);
                 Assert.Contains("BolaFogo", vistos);
                 Assert.Contains("Terremoto", vistos);
+
+                // Hit just after its fire balls leave, it throws them again on its next fire attack.
+                Jogo.QuadrosAte(() => { ConstantesJogador.Energia = 5; level.Jogador.Posicao = new Vector2(16, -60); return Ajuda.Campo<bool>(chefao, "soltouFogo"); }, 3000);
+                level.tiros.Add(new Tiro(level.mapa.corposColisao, level.camera, TipoTiro.Jogador, DirecaoTiro.Direita,
+                    new Vector2(chefao.Corpo.X, chefao.Corpo.Y + 10), Jogo.ProximoTempo()));
+                Jogo.QuadrosAte(() => Ajuda.Campo<bool>(chefao, "recuperacao"), 5);
+                Jogo.QuadrosAte(() => { ConstantesJogador.Energia = 5; return !Ajuda.Campo<bool>(chefao, "recuperacao"); }, 60);
+                List<AnimacoesDonzie> proximas = Ajuda.Campo<List<AnimacoesDonzie>>(chefao, "listaAnimacoes");
+                proximas.RemoveRange(1, proximas.Count - 1);
+                proximas.Add(AnimacoesDonzie.Fogo);
+                poderes.Clear();
+                bool lancou = false;
+                Jogo.QuadrosAte(() =>
+                {
+                    ConstantesJogador.Energia = 5;
+                    level.Jogador.Posicao = new Vector2(16, -60);
+                    lancou |= poderes.Any(p => p.GetType().Name == "BolaFogo");
+                    return proximas.Count == 0;
+                }, 300);
+                Assert.True(lancou);
             });
         }
 

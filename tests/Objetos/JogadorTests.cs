@@ -122,6 +122,11 @@ namespace Testes.Objetos
                 Jogo.QuadrosAte(() => tiro.Remover, 60);
                 Jogo.Quadro();
                 Assert.Equal("morrendo", esqueleto.Animacoes.animacaoAtual);
+                Tiro outro = new Tiro(level.mapa.corposColisao, level.camera, TipoTiro.Jogador, DirecaoTiro.Direita,
+                    new Vector2(esqueleto.Corpo.X, esqueleto.Corpo.Y), Jogo.ProximoTempo());
+                level.tiros.Add(outro);
+                Jogo.Quadros(2);
+                Assert.False(outro.Remover);
 
                 ConstantesJogador.Poder = 0;
                 Jogo.Quadros(20, Keys.Z);

@@ -211,7 +211,7 @@ namespace GBJam3.Objetos
 
             for (int i = 0; i < level.tiros.Count; i++)
             {
-                if(Corpo.Intersects(level.tiros[i].Corpo) && (level.tiros[i].rebatido || level.tiros[i].tipo == TipoTiro.Jogador))
+                if(Corpo.Intersects(level.tiros[i].Corpo) && (level.tiros[i].rebatido || level.tiros[i].tipo == TipoTiro.Jogador) && morrendo == false)
                 {
                     Sons.kelda_tiro_impacto.Play();
                     Sons.TocarSomCenario(Sons.esqueleto_morte);

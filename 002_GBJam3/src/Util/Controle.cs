@@ -53,7 +53,7 @@ namespace GBJam3.Util
             // Only one direction can be raised per call, checked in the order Baixo, Esquerda,
             // Direita. With Down and Left both held, Left is not raised, though a direction that
             // is already true stays true until its release test passes.
-            if (teclado.IsKeyDown(Keys.Down) || controle.ThumbSticks.Left.Y > 0.8)
+            if (teclado.IsKeyDown(Keys.Down) || controle.ThumbSticks.Left.Y < -0.8)
             {
                 Baixo = true;
             }
@@ -87,9 +87,9 @@ namespace GBJam3.Util
             {
                 Cima = false;
             }
-            // A stick value of exactly 0.8 passes neither this test nor the raising test, so the
+            // A stick value of exactly -0.8 passes neither this test nor the raising test, so the
             // flag keeps last frame's value.
-            if (teclado.IsKeyUp(Keys.Down) && controle.ThumbSticks.Left.Y < 0.8 )
+            if (teclado.IsKeyUp(Keys.Down) && controle.ThumbSticks.Left.Y > -0.8 )
             {
                 Baixo = false;
             }

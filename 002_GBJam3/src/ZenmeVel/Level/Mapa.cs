@@ -53,9 +53,9 @@ namespace ZenmeVel.Level
             int width = tileset.Width;
             int height = tileset.Height;
 
-            for (int y = 0; y < height; y += tileAltura)
+            for (int y = 0; y + tileAltura <= height; y += tileAltura)
             {
-                for (int x = 0; x < width; x += tileLargura)
+                for (int x = 0; x + tileLargura <= width; x += tileLargura)
                 {
                     tileFrames[i] = new Rectangle(x, y, tileLargura, tileAltura);
                     i++;

@@ -332,6 +332,15 @@ namespace GBJam3.Objetos.Inimigos.Chefao
                 if (((inicioRecuperacao + 1.5f) < gameTime.TotalGameTime.TotalSeconds) && (recuperacao))
                 {
                     recuperacao = false;
+                    soltouFogo = false;
+                    soltouTerremoto = false;
+                    isMovimentando = false;
+                    isFinalMovimentando = false;
+                    executandoAnimacao = false;
+                    foreach (string nome in new[] { "dash1", "dash2", "fogo", "soco_terremoto" })
+                    {
+                        base.Animacoes.animacoes[nome].Reset = true;
+                    }
                     List<AnimacoesDonzie> __listaAnimacoes = new List<AnimacoesDonzie>();
                     __listaAnimacoes.Add(AnimacoesDonzie.Parado);
                     if (listaAnimacoes.Count > 0)
@@ -654,8 +663,8 @@ namespace GBJam3.Objetos.Inimigos.Chefao
                     }
                     else if (dimensaoColisao.Y > dimensaoColisao.X)
                     {
-                        if (Controle.Direita) { __posicao.X -= dimensaoColisao.X; }
-                        if (Controle.Esquerda) { __posicao.X += dimensaoColisao.X; }
+                        if (__corpo.Center.X < mapa.corposColisao[i].Center.X) { __posicao.X -= dimensaoColisao.X; }
+                        else { __posicao.X += dimensaoColisao.X; }
                     }
 
                     Posicao = TransformarParaInteiro(__posicao);
