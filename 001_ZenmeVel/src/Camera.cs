@@ -70,7 +70,7 @@ namespace ZenmeVel
         }
         public Vector2 DimensaoCena
         {
-            get { return new Vector2(_limites.GetValueOrDefault().Width,_limites.GetValueOrDefault().Height); }
+            get { Rectangle limites = _limites.GetValueOrDefault(); return new Vector2(limites.Width, limites.Height); }
         }
         public SpriteBatch Render
         {

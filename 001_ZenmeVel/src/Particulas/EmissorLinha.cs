@@ -118,8 +118,8 @@ namespace ZenmeVel.Particulas
             _emissoresPonto = new List<EmissorPonto>();
 
             // The loop decides how many points exist, adding one per step while more than half a
-            // step short of the line's end. Length 100 with 4 points gives offsets 0, 25, 50 and 75. A length of 0
-            // or less adds none, and Update then does nothing.
+            // step short of the line's end. Length 100 with 4 points gives offsets 0, 25, 50 and
+            // 75. A length of 0 or less adds none, and Update then does nothing.
             float deslocamentoPorEmissor = _deslocamento / numeroEmissoresPonto;
             if (_tipoEmissorLinha == TipoEmissorLinha.Horizontal_Direita)
             {

@@ -26,7 +26,8 @@ namespace GBJam3.Util
             }
 
             Texture2D rectangleTexture;
-            if (!texturas.TryGetValue((delimitador.Width, delimitador.Height, cor.Value), out rectangleTexture))
+            (int, int, Color) chave = (delimitador.Width, delimitador.Height, cor.Value);
+            if (!texturas.TryGetValue(chave, out rectangleTexture))
             {
                 Color[] color = new Color[delimitador.Width * delimitador.Height];
                 for (int x = 0; x < delimitador.Width; x++)
@@ -38,7 +39,7 @@ namespace GBJam3.Util
 
                 rectangleTexture = new Texture2D(camera.Graphics.GraphicsDevice, delimitador.Width, delimitador.Height);
                 rectangleTexture.SetData(color);
-                texturas[(delimitador.Width, delimitador.Height, cor.Value)] = rectangleTexture;
+                texturas[chave] = rectangleTexture;
             }
             camera.RenderDraw(rectangleTexture, new Vector2(delimitador.X, delimitador.Y), Color.White, 0f, Vector2.Zero);
         }
