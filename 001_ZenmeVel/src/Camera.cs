@@ -255,9 +255,9 @@ namespace ZenmeVel
                 _limites = value;
                 if (_limites.HasValue)
                 {
-                    _limites = new Rectangle((int)((float)_limites.Value.X * this.FatorEscalaPosicao.X), (int)((float)_limites.Value.Y * this.FatorEscalaPosicao.Y), (int)((float)_limites.Value.Width * this.FatorEscalaTextura.X), (int)((float)_limites.Value.Height * this.FatorEscalaTextura.Y));
-                    _minZoomX = (float)_viewport.Width / (float)_limites.Value.Width;
-                    _minZoomY = (float)_viewport.Height / (float)_limites.Value.Height;
+                    _limites = new Rectangle((int)(_limites.Value.X * this.FatorEscalaPosicao.X), (int)(_limites.Value.Y * this.FatorEscalaPosicao.Y), (int)(_limites.Value.Width * this.FatorEscalaTextura.X), (int)(_limites.Value.Height * this.FatorEscalaTextura.Y));
+                    _minZoomX = (float)_viewport.Width / _limites.Value.Width;
+                    _minZoomY = (float)_viewport.Height / _limites.Value.Height;
                 }
             }
         }
@@ -337,14 +337,14 @@ namespace ZenmeVel
             _escalaPosicao = _resolucao / _resolucaoBasePosicao;
             _escalaDimensao = _resolucaoBasePosicao / _resolucaoBaseTextura;
             _rotacao = 0f;
-            _origem = new Vector2((float)(_viewport.Width / 2), (float)(_viewport.Height / 2));
-            _limites = new Rectangle?(new Rectangle(0, 0, (int)resolucao.X, (int)resolucao.Y));
+            _origem = new Vector2(_viewport.Width / 2, _viewport.Height / 2);
+            _limites = new Rectangle(0, 0, (int)resolucao.X, (int)resolucao.Y);
             _render = render;
             this.Zoom = 1f;
             this.Posicao = Vector2.Zero;
             _modo = modo;
-            _minZoomX = (float)_viewport.Width / (float)_limites.Value.Width;
-            _minZoomY = (float)_viewport.Height / (float)_limites.Value.Height;
+            _minZoomX = (float)_viewport.Width / _limites.Value.Width;
+            _minZoomY = (float)_viewport.Height / _limites.Value.Height;
             quadranteDelimitador.X = (int)(this.ResolucaoJanela.X / 2f - 60f);
             quadranteDelimitador.Y = (int)(this.ResolucaoJanela.Y / 2f - 180f);
         }
@@ -360,7 +360,7 @@ namespace ZenmeVel
             _rotacao = 0f;
             _posicao = Vector2.Zero;
             _escala = _resolucao / _resolucaoBaseTextura;
-            _limites = default(Rectangle?);
+            _limites = null;
             this.UpdateTransform();
         }
         /// <summary>
@@ -380,23 +380,12 @@ namespace ZenmeVel
         {
             if (_limites.HasValue)
             {
-                Vector2 zero = Vector2.Transform(Vector2.Zero, Matrix.Invert(this.Transform));
-                Vector2 vector;
-                
-                Viewport viewport = _graphics.GraphicsDevice.Viewport;
-                vector = new Vector2((float)viewport.Width, (float)_graphics.GraphicsDevice.Viewport.Height) / zoom;
-                Vector2 vector2;
-                {
-                    Rectangle value = _limites.Value;
-                    vector2 = new Vector2((float)value.Left, (float)_limites.Value.Top);
-                    Vector2 vector3;
-                    {
-                        Rectangle value2 = _limites.Value;
-                        vector3 = new Vector2((float)value2.Right, (float)_limites.Value.Bottom);
-                        Vector2 vector5 = _posicao - zero;
-                        _posicao = Vector2.Clamp(zero, vector2, vector3 - vector) + vector5;
-                    }
-                }
+                Vector2 cantoVisivel = Vector2.Transform(Vector2.Zero, Matrix.Invert(this.Transform));
+                Vector2 tamanhoVisivel = new Vector2(_graphics.GraphicsDevice.Viewport.Width, _graphics.GraphicsDevice.Viewport.Height) / zoom;
+                Vector2 limiteMinimo = new Vector2(_limites.Value.Left, _limites.Value.Top);
+                Vector2 limiteMaximo = new Vector2(_limites.Value.Right, _limites.Value.Bottom);
+                Vector2 deslocamento = _posicao - cantoVisivel;
+                _posicao = Vector2.Clamp(cantoVisivel, limiteMinimo, limiteMaximo - tamanhoVisivel) + deslocamento;
             }
         }
         /// <summary>
@@ -577,9 +566,9 @@ namespace ZenmeVel
         {
              return Vector2.Transform(telaPosicao, Matrix.Invert(_transform))/ FatorEscalaPosicao;
         }
-        public Vector2 Transformar(Vector2 Transformarar)
+        public Vector2 Transformar(Vector2 posicao)
         {
-            return new Vector2(Transformarar.X - _posicao.X, Transformarar.Y - _posicao.Y) * _escala;
+            return new Vector2(posicao.X - _posicao.X, posicao.Y - _posicao.Y) * _escala;
         }
         #endregion Update
 

@@ -34,7 +34,7 @@ namespace Testes.Biblioteca
 
                 cena.FadeReset();
                 Assert.False(cena.Fim);
-                while (!cena.fimFateOut && quadros < 200)
+                while (!cena.fimFadeOut && quadros < 200)
                 {
                     cena.FadeUpdate(Ajuda.Tempo(quadros, 1 / 30.0), FadeType.Fade_Out);
                     quadros++;

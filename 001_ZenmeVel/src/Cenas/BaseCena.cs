@@ -10,12 +10,12 @@ namespace ZenmeVel.Cenas
         public Camera camera;
         private Texture2D blankScreen;
         public float alpha = 1.0f;
-        public bool fimFadeIn, fimFateOut;
+        public bool fimFadeIn, fimFadeOut;
         public bool Fim
         {
             get
             {
-                return (fimFadeIn || fimFateOut);
+                return (fimFadeIn || fimFadeOut);
             }
         }
 
@@ -56,13 +56,13 @@ namespace ZenmeVel.Cenas
                     break;
                 case FadeType.Fade_Out:
                     {
-                        if (!fimFateOut)
+                        if (!fimFadeOut)
                         {
                             alpha += ((float)gameTime.ElapsedGameTime.TotalMilliseconds * 0.0007f); 
 
                             if (alpha > 1)
                             {
-                                fimFateOut = true;
+                                fimFadeOut = true;
                             }
                         }
                     }
@@ -73,7 +73,7 @@ namespace ZenmeVel.Cenas
         public void FadeReset()
         {
             fimFadeIn = false;
-            fimFateOut = false;
+            fimFadeOut = false;
         }
 
         public void FadeDraw()

@@ -66,7 +66,7 @@ namespace ZenmeVel.Particulas
 
         public int LimiteMaximoParticulas { get { return _limiteMaximoParticulas; } set { _limiteMaximoParticulas = value; } }
 
-        public Camera CAmera { get { return _camera; } }
+        public Camera Camera { get { return _camera; } }
 
         public bool Ativo { get { return _ativo; } set { _ativo = value; } }
 

@@ -20,7 +20,7 @@ namespace ZenmeVel.Particulas
         private int _totalParticulasPorSegundo;
         private int _quantidadeParticulas;
         private int _tempoDeVidaBase;
-        private float _emissaoPorSegundo;
+        private float _segundosPorEmissao;
 
         private TipoEmissor _tipoEmissor;
 
@@ -96,7 +96,7 @@ namespace ZenmeVel.Particulas
             _totalParticulasPorSegundo = totalParticulasPorSegundo;
             _quantidadeParticulas = quantidadeParticulas;
             _tempoDeVidaBase = tempoDeVidaBase;
-            _emissaoPorSegundo = 1f / emissaoPorSegundo;
+            _segundosPorEmissao = 1f / emissaoPorSegundo;
 
             _particulas = new List<Particula>();
 
@@ -128,7 +128,7 @@ namespace ZenmeVel.Particulas
             _totalParticulasPorSegundo = totalParticulasPorSegundo;
             _quantidadeParticulas = quantidadeParticulas;
             _tempoDeVidaBase = tempoDeVidaBase;
-            _emissaoPorSegundo = 1f / emissaoPorSegundo;
+            _segundosPorEmissao = 1f / emissaoPorSegundo;
 
             _particulas = new List<Particula>();
 
@@ -152,7 +152,7 @@ namespace ZenmeVel.Particulas
             {
                 _tempoTotal += (float)gameTime.ElapsedGameTime.TotalSeconds;
 
-                if (_tempoTotal > _emissaoPorSegundo)
+                if (_tempoTotal > _segundosPorEmissao)
                 {
                     for (int i = 0; i < _totalParticulasPorSegundo && _quantidadeParticulas > 0; i++)
                     {

@@ -80,7 +80,7 @@ namespace ZenmeVel.Particulas
             get { return _escalaInicial; }
         }
 
-        public Vector2 Escalainal
+        public Vector2 EscalaFinal
         {
             get { return _escalaFinal; }
         }

@@ -48,7 +48,7 @@ namespace ZenmeVel.Sprites.Animacao
             get { return _framesPorSegundo; }
             // Recomputes the seconds per frame, e.g. 10 gives 0.1. A value of 0 gives an infinite
             // interval, so Update never advances.
-            set { _framesPorSegundo = value; _tempoPorFrame = 1f / (float)(value); }
+            set { _framesPorSegundo = value; _tempoPorFrame = 1f / value; }
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace ZenmeVel.Sprites.Animacao
             // _regiao stays unset in this constructor.
             _textura = textura;
             _framesPorSegundo = framesPorSegundo;
-            _tempoPorFrame = 1f / (float)(framesPorSegundo);
+            _tempoPorFrame = 1f / framesPorSegundo;
             _tamanhoImagem = colunas;
             _tamanhoFrame = new Vector2(larguraFrame, alturaFrame);
             _frameAtual = 0;
@@ -98,7 +98,7 @@ namespace ZenmeVel.Sprites.Animacao
             _regiao = regiao;
             _textura = textura;
             _framesPorSegundo = framesPorSegundo;
-            _tempoPorFrame = 1f / (float)(framesPorSegundo);
+            _tempoPorFrame = 1f / framesPorSegundo;
             _tamanhoImagem = colunas;
             // Integer division splits the region's width evenly among the columns, e.g. a region
             // 128 pixels wide with 4 columns gives 32-pixel frames; remainder pixels are never
@@ -136,7 +136,7 @@ namespace ZenmeVel.Sprites.Animacao
                         _isFim = true;
                     }
 
-                _tempoTotal = (float)(0);
+                _tempoTotal = 0f;
             }
         }
 
