@@ -78,7 +78,7 @@ namespace GBJam3.Cenas
         
         #endregion
 
-        #region [ Constantroles ]
+        #region [ Construtores ]
 
         public BaseLevel(MainGame game, LevelCena cena, TipoCenario tipoCenario, string level, Level levelAtual, Level proximoLevel)
         {

@@ -213,7 +213,7 @@ namespace GBJam3.Objetos
                     Gravidade(gameTime);
                 }
 
-                ColodirComTiles(mapa);
+                ColidirComTiles(mapa);
                 
                 if(Animacoes.animacoes["atacando"].Finalizada && IsHit)
                 {
@@ -465,7 +465,7 @@ namespace GBJam3.Objetos
             return new Vector2(right - left, bottom - top);
         }
 
-        public void ColodirComTiles(Mapa mapa)
+        public void ColidirComTiles(Mapa mapa)
         {
             bool has = false;
             for (int i = 0; i < mapa.corposColisao.Count; i++)

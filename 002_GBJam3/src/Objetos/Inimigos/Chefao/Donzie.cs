@@ -89,7 +89,7 @@ namespace GBJam3.Objetos.Inimigos.Chefao
 
             vidaDonzie = VidaDonzie.Vida3;
 
-            InicializarAnimcacoes();
+            InicializarAnimacoes();
             listaAnimacoes.Add(AnimacoesDonzie.Parado);
             efeitosPoderes = new List<Especial>();
 
@@ -119,7 +119,7 @@ namespace GBJam3.Objetos.Inimigos.Chefao
             }
         }
 
-        private void InicializarAnimcacoes()
+        private void InicializarAnimacoes()
         {
             GerenciadorDeAnimacao gerenciador_Animacoes = new GerenciadorDeAnimacao(base.camera);
             Animacao a_dash1 = new Animacao(Texturas.t_objetos, Texturas.chefao_dash_1, 10, 3, 52, 41);
@@ -202,7 +202,7 @@ namespace GBJam3.Objetos.Inimigos.Chefao
                         Gravidade(gameTime);
 
                     if (!__isPulando)
-                        ColodirComTiles(mapa);
+                        ColidirComTiles(mapa);
 
                     __corpo.X = (int)Posicao.X + 10;
                     __corpo.Y = (int)Posicao.Y + 4;
@@ -623,7 +623,7 @@ namespace GBJam3.Objetos.Inimigos.Chefao
 
         #region Colisao
 
-        public void ColodirComTiles(Mapa mapa)
+        public void ColidirComTiles(Mapa mapa)
         {
             bool foiColisao = false;
 
@@ -682,11 +682,11 @@ namespace GBJam3.Objetos.Inimigos.Chefao
         private Vector2 getDiferencaRetangulo(Rectangle rectA, Rectangle rectB)
         {
             int topo = Math.Max(rectA.Top, rectB.Top);
-            int base_0 = Math.Min(rectA.Bottom, rectB.Bottom);
+            int baixo = Math.Min(rectA.Bottom, rectB.Bottom);
             int esquerda = Math.Max(rectA.Left, rectB.Left);
             int direita = Math.Min(rectA.Right, rectB.Right);
 
-            return new Vector2(direita - esquerda, base_0 - topo);
+            return new Vector2(direita - esquerda, baixo - topo);
         }
 
         #endregion
