@@ -29,11 +29,11 @@ namespace GBJam3
             
             this.Animacoes = new GerenciadorDeAnimacao(camera);
             
-            ZenmeVel.Sprites.Animacao.Animacao deboa = new ZenmeVel.Sprites.Animacao.Animacao(Texturas.t_objetos, Texturas.agua_normal, 5, 4, 16, 16);
+            Animacao deboa = new Animacao(Texturas.t_objetos, Texturas.agua_normal, 5, 4, 16, 16);
             deboa.IsLoop = true;
             Animacoes.AddAnimacao(deboa, "deboa");
 
-            ZenmeVel.Sprites.Animacao.Animacao bolhando = new ZenmeVel.Sprites.Animacao.Animacao(Texturas.t_objetos, Texturas.agua_bolhando, 5, 4, 16, 16);
+            Animacao bolhando = new Animacao(Texturas.t_objetos, Texturas.agua_bolhando, 5, 4, 16, 16);
             bolhando.IsLoop = false;
             Animacoes.AddAnimacao(bolhando, "bolhando");
 

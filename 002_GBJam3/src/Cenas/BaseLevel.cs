@@ -385,7 +385,7 @@ namespace GBJam3.Cenas
                         {
                             ConstantesJogador.ResetEnergia();
                             _gamecena.TrocarLevel(levelAtual);
-                            GBJam3.Util.Sons.menu_enter.Play();
+                            Sons.menu_enter.Play();
                         }
                     }
                 }
@@ -399,7 +399,7 @@ namespace GBJam3.Cenas
                 {
                     jafoi = true;
                     ConstantesJogador.Energia = 0;
-                    GBJam3.Util.Sons.kelda_dano.Play();
+                    Sons.kelda_dano.Play();
                 }
             }
 
@@ -660,7 +660,7 @@ namespace GBJam3.Cenas
             {
                 MainGame.fadeCam.RenderBegin(null, SamplerState.PointClamp);
                 fadeA.Draw(Vector2.Zero,
-                    Microsoft.Xna.Framework.Graphics.SpriteEffects.None);
+                    SpriteEffects.None);
                 MainGame.fadeCam.RenderEnd();
 
                 if (ConstantesJogador.Energia <= 0)
@@ -705,7 +705,7 @@ namespace GBJam3.Cenas
             if (_jogador.ChegouNoFim
                 && TempoGameOver + 1 < gameTime.TotalGameTime.TotalSeconds)
             {
-                gameOver.Draw(Vector2.Zero, Microsoft.Xna.Framework.Graphics.SpriteEffects.None);
+                gameOver.Draw(Vector2.Zero, SpriteEffects.None);
             }
             else
             {

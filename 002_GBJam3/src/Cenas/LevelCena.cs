@@ -34,31 +34,31 @@ namespace GBJam3.Cenas
             switch (levelAtual)
             {
                 case Level.Level1:
-                    _level = new GBJam3.Cenas.Levels.Level1(game, this);
+                    _level = new Level1(game, this);
                     break;
                 case Level.Level2:
-                    _level = new GBJam3.Cenas.Levels.Level2(game, this);
+                    _level = new Level2(game, this);
                     break;
                 case Level.Level3:
-                    _level = new GBJam3.Cenas.Levels.Level3(game, this);
+                    _level = new Level3(game, this);
                     break;
                 case Level.Level4:
-                    _level = new GBJam3.Cenas.Levels.Level4(game, this);
+                    _level = new Level4(game, this);
                     break;
                 case Level.Level5:
-                    _level = new GBJam3.Cenas.Levels.Level5(game, this);
+                    _level = new Level5(game, this);
                     break;
                 case Level.Level6:
-                    _level = new GBJam3.Cenas.Levels.Level6(game, this);
+                    _level = new Level6(game, this);
                     break;
                 case Level.Level7:
-                    _level = new GBJam3.Cenas.Levels.Level7(game, this);
+                    _level = new Level7(game, this);
                     break;
                 case Level.Level8:
-                    _level = new GBJam3.Cenas.Levels.Level8(game, this);
+                    _level = new Level8(game, this);
                     break;
                 case Level.LevelChefe:
-                    _level = new GBJam3.Cenas.Levels.LevelChefe(game, this);
+                    _level = new LevelChefe(game, this);
                     break;
                 case Level.Fim:
                     MainGame.TrocarCena(new FimCena(game));

@@ -50,7 +50,7 @@ namespace GBJam3.Cenas
             for (int i = 0; i < 29; i++)
             {
                 // Keys are the strings "1" to "29", so intro[0] is stored under "1".
-                ZenmeVel.Sprites.Animacao.Animacao quadro = new ZenmeVel.Sprites.Animacao.Animacao(Texturas.intro[i], 11, 12, 160, 144, Point.Zero);
+                Animacao quadro = new Animacao(Texturas.intro[i], 11, 12, 160, 144, Point.Zero);
                 quadro.IsLoop = false;
                 video.AddAnimacao(quadro, (i + 1).ToString());
             }

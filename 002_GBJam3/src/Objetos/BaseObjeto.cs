@@ -6,9 +6,9 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 namespace GBJam3.Objetos
 {
-    public abstract class BaseObjeto : ZenmeVel.Sprites.Sprite
+    public abstract class BaseObjeto : Sprite
     {
-        public ZenmeVel.Camera camera;
+        public Camera camera;
 
         public TipoObjeto tipo;
 
@@ -23,7 +23,7 @@ namespace GBJam3.Objetos
                 return this._corpo;
             }
         }
-        public BaseObjeto(ZenmeVel.Camera camera, TipoObjeto tipo, Vector2 posicao)
+        public BaseObjeto(Camera camera, TipoObjeto tipo, Vector2 posicao)
         {
             this.Posicao = posicao;
             this.camera = camera;

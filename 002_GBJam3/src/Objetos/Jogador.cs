@@ -108,8 +108,6 @@ namespace GBJam3.Objetos
         {
             this.level = level;
 
-            this.dimensaoLevel = dimensaoLevel;
-
             _camera = camera;
             this.camera = camera;
 
@@ -187,7 +185,7 @@ namespace GBJam3.Objetos
             get { return morrendo; }
         }
         
-        public void Update(GameTime gameTime, ZenmeVel.Level.Mapa mapa, bool ativar = true)
+        public void Update(GameTime gameTime, Mapa mapa, bool ativar = true)
         {
             if (morrendo && level.FadeOutFinalizado)
             {

@@ -193,7 +193,7 @@ namespace GBJam3.Objetos
                         if (distanciaJogadorYTela > 0)
                             pTemp.Y -= Math.Abs(Velocidade.Y * 1.5f) * (float)gameTime.ElapsedGameTime.TotalSeconds;
 
-                    pTemp.X = (float)Math.Round((double)pTemp.X);
+                    pTemp.X = (float)Math.Round(pTemp.X);
                     pTemp.Y = (float)Math.Ceiling(pTemp.Y);
 
                     diferencaYAnterior = distanciaJogadorYTela;

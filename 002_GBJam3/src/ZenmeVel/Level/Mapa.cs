@@ -86,7 +86,7 @@ namespace ZenmeVel.Level
                     if (id >= 0 && id < (tileFrames.Length))
                     {
                         naoDesenhar = false;
-                        posicaoY = (int)(Math.Floor((float)(j / colunas)) * tileAltura);
+                        posicaoY = j / colunas * tileAltura;
 
                         posicaoX = (j - ((posicaoY / tileAltura) * colunas)) * tileLargura;
 
@@ -108,7 +108,7 @@ namespace ZenmeVel.Level
             for (int i = 0; i < tiles.Count; i++)
             {
                 int colunaSpriteSheet = tiles[i].Tipo;
-                camera.RenderDraw(tileset, tiles[i].Posicao, tileFrames[colunaSpriteSheet], Microsoft.Xna.Framework.Color.White, 0, tiles[i].Origem, 1.0f, SpriteEffects.None);
+                camera.RenderDraw(tileset, tiles[i].Posicao, tileFrames[colunaSpriteSheet], Color.White, 0, tiles[i].Origem, 1.0f, SpriteEffects.None);
             }
         }
     }

@@ -28,9 +28,7 @@ namespace GBJam3.Objetos.Inimigos.Chefao
         }
         public override void Update(GameTime gameTime)
         {
-            Vector2 __posicao = Posicao;
-            __posicao += velocidade * (float)gameTime.ElapsedGameTime.TotalSeconds;
-            Posicao = __posicao;
+            Posicao += velocidade * (float)gameTime.ElapsedGameTime.TotalSeconds;
 
             Rectangle c = _corpo.Value;
             c.X = (int)Posicao.X; c.Y = (int)Posicao.Y;

@@ -14,13 +14,13 @@ namespace GBJam3.Objetos.Inimigos.Chefao
         public bool destruir;
         public bool atingiu;
         protected Rectangle? _corpo;
-        public new Rectangle Corpo
+        public Rectangle Corpo
         {
             get
             {
                 if (_corpo != null)
                 {
-                    return (Rectangle)_corpo;
+                    return _corpo.Value;
                 }
                 else
                 {
@@ -40,7 +40,7 @@ namespace GBJam3.Objetos.Inimigos.Chefao
         }
         public abstract void InicializarAnimacoes();
         public abstract void Update(GameTime gameTime);
-        public new virtual void Draw(GameTime gameTime)
+        public virtual void Draw(GameTime gameTime)
         {
             Vector2 posicao = new Vector2();
             posicao.X = (int)Math.Floor(Posicao.X);
