@@ -18,7 +18,7 @@ namespace GBJam3.Util
         static Color corPadrao = new Color(0.5f, 0.5f, 0.5f, 0.5f);
         static Dictionary<(int, int, Color), Texture2D> texturas = new Dictionary<(int, int, Color), Texture2D>();
 
-        public static void RenderRectangle(Camera camera, Rectangle delimitador, Color? cor = default(Color?))
+        public static void RenderRectangle(Camera camera, Rectangle delimitador, Color? cor = null)
         {
             if (!cor.HasValue)
             {

@@ -279,8 +279,7 @@ namespace GBJam3.Objetos.Inimigos.Chefao
                 {
                     if (!e.atingiu)
                     {
-                        Rectangle __corpoAux = e.Corpo;
-                        if (__corpoAux.Intersects(jogador.Corpo))
+                        if (e.Corpo.Intersects(jogador.Corpo))
                         {
                             e.atingiu = true;
                             e.destruir = true;
@@ -291,8 +290,7 @@ namespace GBJam3.Objetos.Inimigos.Chefao
 
                 if (jogador.IsHit)
                 {
-                    Rectangle __corpoAtaqueAux = jogador.CorpoHit;
-                    if (__corpoAtaqueAux.Intersects(Corpo) && !recuperacao)
+                    if (jogador.CorpoHit.Intersects(Corpo) && !recuperacao)
                     {
                         if (tempoUltimoDano + 3f < gameTime.TotalGameTime.TotalSeconds)
                         {
